@@ -1,0 +1,5 @@
+using UnityEngine;
+
+public class AvatarPlayback : MonoSingleton<AvatarPlayback> {
+	public void Disable() { gameObject.SetActive( false ); }
+}

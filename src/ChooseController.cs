@@ -1,0 +1,3 @@
+public class ChooseController {
+	public delegate void Callback();
+}

@@ -1,0 +1,5 @@
+using UnityEngine;
+
+public class EnemyCameraControl : MonoSingleton<EnemyCameraControl> {
+	public void Disable() { gameObject.SetActive( false ); }
+}

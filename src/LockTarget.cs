@@ -1,0 +1,5 @@
+using UnityEngine;
+
+public class LockTarget : MonoSingleton<LockTarget> {
+	public void Disable() { gameObject.SetActive( false ); }
+}

@@ -1,0 +1,5 @@
+using UnityEngine;
+
+public class MinimapCamera : MonoSingleton<MinimapCamera> {
+	public void OnPause() { enabled = false; }
+}

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class MissionManager : MonoSingleton<MissionManager> {
+	public Mission currentMission;
+	public Mission CurrentMission { get { return currentMission; } }
+}

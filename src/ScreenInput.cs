@@ -1,0 +1,5 @@
+using UnityEngine;
+
+public class ScreenInput : MonoSingleton<ScreenInput> {
+	public void Deactivate() { enabled = false; }
+}

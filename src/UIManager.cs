@@ -1,0 +1,5 @@
+using UnityEngine;
+
+public class UIManager : MonoSingleton<UIManager> {
+	public UIToolkit uiHangarEnd, uiText, uiGameplay;
+}
