@@ -79,7 +79,7 @@ public class UIHorizontalLayout : UIObject
 	public void addChild(UIObject child) { children.Add(child); }
 }
 
-public class UIVerticalLayout : UIHorizontalLayout { public UIVerticalLayout(int spacing) : base(spacing) {} }
+public class UIVerticalLayout : UIObject {}
 
 public static class Easing
 {

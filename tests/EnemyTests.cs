@@ -64,6 +64,16 @@ public class EnemyTests
 		Assert.Equal(100, ScoreManager.Instance.TotalMissionScore);
 		Scenes.Run(10);
 		Assert.False(Scenes.vehicle);
+
+		Scenes.tank.GetComponent<DamageReceiver>().ApplyDamage(200);
+		Scenes.Run(2.9f);
+		Scenes.ship.GetComponent<DamageReceiver>().ApplyDamage(300);
+		Scenes.ship.GetComponent<DamageReceiver>().ApplyDamage(300);
+		Scenes.Run(3.1f);
+		Scenes.launcher.GetComponent<DamageReceiver>().ApplyDamage(150);
+		Assert.Equal(4, MissionManager.Instance.CurrentMission.kills);
+		Assert.Equal(100 + 100 + 200 + 100, ScoreManager.Instance.TotalMissionScore);
+		Assert.Equal(2, ScoreManager.Instance.MaxMultiplier);
 	}
 
 	[Fact]

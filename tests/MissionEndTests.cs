@@ -106,5 +106,7 @@ public class MissionEndTests
 		End(true);
 		Assert.False(EndingSequence.Instance.cam.gameObject.activeSelf);
 		Assert.DoesNotContain("EndingMusic", Play.Said());
+		Scenes.Run(6);
+		Assert.Equal(1, Player.Instance.MissionsCompleted);
 	}
 }
