@@ -326,8 +326,8 @@ public static class Program
 
 		Say("Mission, " + mode);
 		Scenes.Run(6);
-		Say("Y pressed");
-		Host.PressKey(KeyCode.Y);
+		Say("Vehicle hit");
+		Scenes.vehicle.GetComponent<DamageReceiver>().ApplyDamage(50);
 		Scenes.Run(1);
 		Say("Vehicle thrown at " + Scenes.vehicle.rigidbody.velocity + ", gravity " + Scenes.vehicle.rigidbody.useGravity);
 		Scenes.Run(3);

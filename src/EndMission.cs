@@ -70,10 +70,11 @@ public class EndMission : MonoBehaviour {
 	public static EndMission Instance { get { return instance; } }
 
 	void Awake() {
-		// A second copy destroys its own GameObject, but the static instance is still reassigned
-		// to it afterwards.
-		if (instance != null)
+		// A second copy destroys its own GameObject and leaves the static instance to the first.
+		if (instance != null) {
 			Destroy(gameObject);
+			return;
+		}
 
 		instance = this;
 	}

@@ -32,12 +32,13 @@ public class EndingSequence : MonoBehaviour {
 	public static EndingSequence Instance { get { return instance; } }
 
 	/// <summary>
-	/// A second copy destroys its own GameObject, but the static instance is still reassigned to it
-	/// afterwards.
+	/// A second copy destroys its own GameObject and leaves the static instance to the first.
 	/// </summary>
 	void Awake() {
-		if (instance != null)
+		if (instance != null) {
 			Destroy(gameObject);
+			return;
+		}
 
 		instance = this;
 	}

@@ -15,6 +15,9 @@ public class ProfileNewUI : MonoBehaviour {
 
 	private System.Action callback;
 
+	/// The profile in use while another is offered for deletion.
+	private int chosenId;
+
 	void Start() {
 		Setup();
 		Hide();
@@ -22,7 +25,8 @@ public class ProfileNewUI : MonoBehaviour {
 
 	/// Setup the profile buttons
 	private void Setup() {
-		// The button index is the profile slot id.
+		// The button index is the profile slot id; the profile in use is loaded again afterwards.
+		int id = Player.Instance.Id;
 		for( int i=0; i<buttons.Length; i++ ) {
 			buttons[i].btnId = i;
 			buttons[i].BtnPressed = BtnAct;
@@ -38,6 +42,8 @@ public class ProfileNewUI : MonoBehaviour {
 				buttons[i].SetCreateBtn();
 			}
 		}
+		Player.Instance.Id = id;
+		Player.Instance.LoadStatus();
 	}
 
 	/// New profile or choose existing one.
@@ -52,7 +58,8 @@ public class ProfileNewUI : MonoBehaviour {
 	}
 
 	public void DelectAct( int indx ) {
-		// The profile to delete is held in Player.Id until ConfirmDelete runs.
+		// The profile to delete is held in Player.Id until ConfirmDelete or DenieDelet runs.
+		chosenId = Player.Instance.Id;
 		Player.Instance.Id = indx;
 		Hide();
 		confirm.Confirm( Localization.GlobalStr("PROF_ERASE_CONF"), ConfirmDelete, DenieDelet );
@@ -88,10 +95,12 @@ public class ProfileNewUI : MonoBehaviour {
 		// Player.Id.
 		buttons[ Player.Instance.Id ].SetCreateBtn();
 		Player.Instance.DeletePlayer();
+		Player.Instance.Id = chosenId;
 	}
 
 	private void DenieDelet() {
 		AudioHolder.Instance.Cancel();
+		Player.Instance.Id = chosenId;
 		Show();
 	}
 

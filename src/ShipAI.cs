@@ -85,6 +85,8 @@ public class ShipAI : EnemyAI
 					shoot = false;
 					// Resets the body turn once the target leaves range.
 					body.localRotation = Quaternion.identity;
+					if(machinegun.audio)
+						machinegun.audio.Stop();
 				}
 			}
 			
@@ -107,7 +109,7 @@ public class ShipAI : EnemyAI
 			machinegun.LookAt(target.transform);
 			// Gun yaw relative to the hull; bullets fire only within 60 degrees either way.
 			mgunRt = machinegun.rotation.eulerAngles - transform.rotation.eulerAngles;
-			if(Mathf.Abs(mgunRt.y) < 60)
+			if(Mathf.Abs(Mathf.DeltaAngle(0, mgunRt.y)) < 60)
 			{
 				// Random pitch and yaw spread of up to plus or minus accuracy degrees.
 				Vector3 accuracyRnd = new Vector3(Random.Range(-accuracy, accuracy), Random.Range(-accuracy, accuracy), 0);

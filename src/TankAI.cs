@@ -104,7 +104,7 @@ public class TankAI : EnemyAI
 			Vector3 pos = target.transform.position + target.transform.forward * prediction;
 			machinegun.LookAt(pos);
 			mgunRt = machinegun.rotation.eulerAngles - transform.rotation.eulerAngles;
-			if(Mathf.Abs(mgunRt.y) < 60)
+			if(Mathf.Abs(Mathf.DeltaAngle(0, mgunRt.y)) < 60)
 			{
 				Vector3 accuracyRnd = new Vector3(Random.Range(-accuracy, accuracy), Random.Range(-accuracy, accuracy), 0);
 				Quaternion rot = new Quaternion();

@@ -29,9 +29,11 @@ public class VehicleAI : EnemyAI
 
 	private void Update()
 	{
+#if UNITY_EDITOR
 		// Testing
 		if(Input.GetKeyDown(KeyCode.Y))
 			damageReceiver.ApplyDamage(50);
+#endif
 
 	}
 

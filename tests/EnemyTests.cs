@@ -28,6 +28,14 @@ public class EnemyTests
 		Assert.True(Scenes.ship.machinegun.audio.isPlaying);
 		Assert.True(Play.Active("EnemyMissile(Clone)") >= 1);
 		Assert.Contains("AudioSource.Play: IncomingMissileWarning", Play.Said());
+
+		// Hull and gun headings on either side of north.
+		Play.Mission();
+		Only(Scenes.ship);
+		Scenes.ship.transform.eulerAngles = new Vector3(0, 5, 0);
+		GameObject.FindWithTag("Player").transform.position = new Vector3(-50, 100, 1000);
+		Scenes.Run(1);
+		Assert.True(Play.Active("EnemyBullet(Clone)") > 0);
 	}
 
 	[Fact]
@@ -46,16 +54,27 @@ public class EnemyTests
 		Assert.Equal(wreck, Scenes.tank.transform.position);
 		Scenes.Run(0.2f);
 		Assert.False(Scenes.tank);
+
+		// Hull and gun headings on either side of north.
+		Play.Mission();
+		Only(Scenes.tank);
+		Scenes.tank.transform.eulerAngles = new Vector3(0, 5, 0);
+		GameObject.FindWithTag("enemyAimTgt").transform.position = new Vector3(150, 100, 1000);
+		Scenes.Run(1);
+		Assert.True(Play.Active("EnemyBullet(Clone)") > 0);
 	}
 
 	[Fact]
-	public void YThrowsTheVehicleAndCountsTheKill()
+	public void AHitVehicleIsThrownAndCountsTheKill()
 	{
 		Play.Mission();
 		Only(Scenes.vehicle);
 		Scenes.Run(1);
 		Assert.True(Scenes.vehicle.render.enabled);
 		Host.PressKey(KeyCode.Y);
+		Scenes.Run(0.02f);
+		Assert.False(Scenes.vehicle.rigidbody.useGravity);
+		Scenes.vehicle.GetComponent<DamageReceiver>().ApplyDamage(50);
 		Scenes.Run(0.02f);
 		Assert.True(Scenes.vehicle.rigidbody.useGravity);
 		Assert.False(Scenes.vehicle.rigidbody.isKinematic);

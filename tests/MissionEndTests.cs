@@ -17,6 +17,7 @@ public class MissionEndTests
 	public void AWonMissionShowsItsResultsAndGoesToTheMenu()
 	{
 		Play.Mission();
+		Object.Instantiate(EndMission.Instance);
 		Player.Instance.FinishedTheGame = true;
 		AirplaneMotion.Instance.life = 100;
 		End(true);
@@ -87,6 +88,7 @@ public class MissionEndTests
 	{
 		Play.Mission();
 		EndingSequence ending = EndingSequence.Instance;
+		Object.Instantiate(ending);
 		End(true);
 		Assert.True(ending.cam.gameObject.activeSelf);
 		Assert.Contains("AudioSource.Play: EndingMusic", Play.Said());

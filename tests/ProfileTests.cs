@@ -38,11 +38,15 @@ public class ProfileTests
 	public void ErasingAsksFirst()
 	{
 		ProfileButton slot = Menu();
+		Scenes.profiles.buttons[0].BtnAction();
+		Scenes.profiles.Show(null);
+		Assert.Equal(0, Player.Instance.Id);
 		ConfirmDialog dialog = Scenes.profiles.confirm;
 		slot.DelAction();
 		Assert.True(dialog.gameObject.activeSelf);
 		Assert.Equal("Erase this profile?", dialog.messageTxt.text);
 		dialog.No();
+		Assert.Equal(0, Player.Instance.Id);
 		Assert.True(Scenes.profiles.gameObject.activeSelf);
 		Assert.True(Player.Instance.ExistID(1));
 		Assert.True(slot.statTxt.enabled);

@@ -65,12 +65,15 @@ namespace AD{
 		private bool admob;
 
 		/// <summary>
-		/// A second copy destroys its own object, yet instance is still set to it.
+		/// A second copy destroys its own object and leaves instance to the first.
 		/// </summary>
 		private void Awake()
 		{
 			if(instance != null)
+			{
 				Destroy(this.gameObject);
+				return;
+			}
 
 			instance = this;
 		}
