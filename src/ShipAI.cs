@@ -96,7 +96,7 @@ public class ShipAI : EnemyAI
 				
 				StopCoroutine("ShootMissile");
 				if(machinegun.audio)
-					machinegun.audio.Stop();;
+					machinegun.audio.Stop();
 			}
 		}
 	}
