@@ -75,8 +75,6 @@ public class InAdWindow : MonoBehaviour
 		area.x = Screen.width*0.5f - w*0.5f;
 		area.y = Screen.height*0.5f - area.height*0.5f;
 		
-		centerImgRct = new Rect();
-		
 		// centerImgProp is a proportion of the window; the result is then offset by the window
 		// origin.
 		centerImgRct = RectUtility.PropToRect(centerImgProp, area);
